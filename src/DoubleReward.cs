@@ -1,0 +1,110 @@
+using System.Collections;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class DoubleReward : MonoBehaviour
+{
+    public Text money;
+    public Button doubleReward;
+    private int reward;
+    private int reward2;
+    private int flag;
+    private float money_anim_time = 1f;
+
+    /// <summary>
+    /// Pauses the game and stores the amount being shown.
+    /// </summary>
+    public void Show2(int reward)
+    {
+        GameManager.instance.Pause();
+        gameObject.SetActive(true);
+        reward2= reward;
+    }
+
+    public void DoubleReaward()
+    {
+        Debug.Log("INSIDE DOUBLE REWARD");
+        // The base reward comes from the current task. Gold gains reward2 - reward; for example,
+        // reward 100 gives reward2 200 and +100 gold.
+        reward = GameManager.instance.taskController.currentTask.reward;
+        print("PlayerData.missionLevel = " + PlayerData.missionLevel);
+        print("reward = " + reward);
+        if (reward!=0)
+        {
+             reward2 = reward*2;
+        }
+        else
+        {
+            reward = 150;
+        }
+      
+        PlayerData.Gold += (reward2-reward);
+        PlayerData.instance.SaveData();
+        money.text = reward2.ToString();
+        Show2(reward2);
+        doubleReward.interactable = false;
+    }
+    
+    IEnumerator UpdateThis()
+    {
+        while (enabled || !GMHZ_Show.IncentivizedAvailable)
+        {
+            // Polls every 0.5 s. Debug builds always show the button; otherwise it follows ad
+            // availability.
+            yield return new WaitForSeconds(0.5f);
+            if (Debug.isDebugBuild)
+            {
+                doubleReward.gameObject.SetActive(true);
+            }
+            else
+            {
+                doubleReward.gameObject.SetActive(GMHZ_Show.IncentivizedAvailable);
+            }
+        }
+    }
+
+    private void OnEnable()
+    {
+            // Subscribed on enable and removed on disable, so only a visible panel handles
+            // completion. RemoveAllListeners keeps repeated enables from stacking click handlers.
+            GMHZ_Show.IncentivizedComplited += DoubleReaward;
+            doubleReward.onClick.RemoveAllListeners();
+            doubleReward.onClick.AddListener(GetDoubleReward);
+            StartCoroutine(UpdateThis());
+    }
+
+    private void OnDisable()
+    {
+        GMHZ_Show.IncentivizedComplited -= DoubleReaward;
+    }
+
+    public void GetDoubleReward()
+    {
+        GMHZ_Show.Instance.ShowIncentivized();
+    }
+
+    public void AE_ShowMoney_GMZ()
+    {
+        StartCoroutine("cr_MoneyTick_GMZ");
+    }
+    
+    IEnumerator cr_MoneyTick_GMZ()
+    {
+        float t = 0;
+        int val_at_tick = 0;
+        while (t < money_anim_time)
+        {
+            // Counts from 0 toward reward in unscaled time, so it still runs while timeScale is 0
+            // after Pause. It then shows reward2 and adds the difference.
+            float percent = t / money_anim_time;
+            val_at_tick = (int)(reward * percent);
+            money.text = val_at_tick.ToString();
+            t += Time.unscaledDeltaTime;
+            yield return null;
+        }
+
+        money.text = reward2.ToString();
+        PlayerData.Gold += (reward2 - reward);
+        PlayerData.instance.SaveData();
+    }
+}
