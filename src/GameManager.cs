@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
+using Assets.Scripts.Inventory;
  
 /// <summary>
 /// Scene-level controller for one mission run: picks the player car, wires the camera and GUI,
@@ -166,7 +167,7 @@ public class GameManager : MonoBehaviour
             playerCar.GetComponent<RCCCarControllerV2>().headLightsOn = true;
         }
         // particles
-        ParticleSystem[] particle = playerCar.view.GetComponentsInChildren<ParticleSystem>();
+        ParticleSystem[] particle = playerCar.view.GetComponentsInChildren<ParticleSystem>(true);
         // Enable all particles for current car
         foreach (ParticleSystem ps in particle)
         {

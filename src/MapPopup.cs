@@ -84,6 +84,7 @@ public class MapPopup:MonoBehaviour
     {
         // Popup.Show sets Time.timeScale to 0, so the game stays paused while the map is open.
         popup.Show();
+        MapCamera.enabled = true;
         // The screen point is used directly as anchoredPosition. It lines up only when the
         // marker's anchor sits at the lower-left of a screen-sized area.
         PlayerMark.anchoredPosition =

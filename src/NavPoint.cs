@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Trigger waypoint for the navigation graph. It reports the first collider to enter and stays
+/// Trigger waypoint for the navigation graph. It reports the first player collider to enter and stays
 /// silent until that same collider leaves.
 /// </summary>
 public class NavPoint : MonoBehaviour
@@ -26,8 +26,8 @@ public class NavPoint : MonoBehaviour
 	private void OnTriggerEnter(Collider collider)
 	{
 		var player = collider.gameObject;
-		// Any collider can fire this, because playerTag is stored but never checked here.
-		if(onPlayerReached != null && currentPlayer == null)
+		// Only a collider with the player tag moves the route on.
+		if(onPlayerReached != null && currentPlayer == null && player.CompareTag(playerTag))
 		{
 			onPlayerReached(this);
 			currentPlayer = collider.gameObject;

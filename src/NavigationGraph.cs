@@ -8,6 +8,18 @@ internal class GraphLink
 	public float distance;
 }
 
+/// <summary>
+/// A nav point in the Dijkstra search: its distance from the source and the node it was reached from.
+/// </summary>
+internal class GraphNode
+{
+	public float curDistance;
+	public bool visited;
+	public NavPoint refPoint;
+	public GraphNode lastNode;
+	public GraphLink[] links;
+}
+
 public class PathFounder
 {
 	/// <summary>
@@ -103,6 +115,7 @@ public class PathFounder
 		{
 			node.curDistance = float.MaxValue;
 			node.visited = false;
+			node.lastNode = null;
 		}
 	}
 
@@ -132,8 +145,7 @@ public class PathFounder
 			refNode = refNode.lastNode;
 		}
 
-		// An unreachable destination keeps a stale or null lastNode, which usually leaves a single
-		// entry here. When source equals destination the list is empty, and the path becomes just
+		// An unreachable destination keeps a null lastNode, which leaves a single entry here. When source equals destination the list is empty, and the path becomes just
 		// the source.
 		if(foundPath.Count == 1)
 		{

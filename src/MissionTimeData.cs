@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// A story level's time limit, in seconds.
+/// </summary>
+[Serializable]
+public class MissionTimeData
+{
+    public int level;
+    public float time;
+}

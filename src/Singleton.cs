@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// Base of a scene-wide component: Instance finds the scene's T on first use and keeps it.
+/// </summary>
+public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
+{
+    private static T _instance;
+
+    public static T Instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = FindObjectOfType<T>();
+            }
+
+            return _instance;
+        }
+    }
+}
