@@ -139,6 +139,7 @@ public static class Scenes
         GameObject camera = Make("Main Camera");
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();
+        camera.transform.position = new Vector3(0, 10, -20);
         camera.AddComponent<RCCCarCamera>();
         camera.AddComponent<RCCCameraOrbit>().enabled = false;
         Make("PlayerData").AddComponent<PlayerData>();
@@ -177,9 +178,10 @@ public static class Scenes
         GameObject gameGUI = Make("Game GUI");
         Text money = MakeText("Money", gameGUI);
         Text missionText = MakeText("Mission", gameGUI);
-        GameObject textObject = Make("Task Message", gameGUI, false);
+        GameObject messages = Make("Task Messages", gameGUI);
+        GameObject textObject = Make("Task Message", messages, false);
         MakeText("Text", textObject);
-        TextManager textManager = gameGUI.AddComponent<TextManager>();
+        TextManager textManager = messages.AddComponent<TextManager>();
         SetField(textManager, "textObject", textObject);
         MakeButton("Camera", commonGUI).gameObject.AddComponent<CameraButton>();
         MakeButton("Skip", commonGUI).gameObject.AddComponent<SkipMission>();
