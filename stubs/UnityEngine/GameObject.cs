@@ -15,8 +15,6 @@ namespace UnityEngine
         internal bool prefab;
         internal bool kept;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;

@@ -35,8 +35,6 @@ namespace UnityEngine
 
         public override int GetHashCode() { return RuntimeHelpers.GetHashCode(this); }
 
-        public override string ToString() { return name; }
-
         /// <summary>Destroys the object at the end of the frame.</summary>
         public static void Destroy(Object obj) { PlayerLoop.QueueDestroy(obj); }
 

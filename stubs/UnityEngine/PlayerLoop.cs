@@ -189,7 +189,17 @@ namespace UnityEngine
         internal static void Quit()
         {
             foreach (var behaviour in Running(false).Where(b => b.gameObject.activeInHierarchy))
-                Call(behaviour, "OnApplicationQuit", null);
+            {
+                // As in Unity, a script's exception here is logged and the application still quits.
+                try
+                {
+                    Call(behaviour, "OnApplicationQuit", null);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogError(e);
+                }
+            }
             foreach (var go in objects.Where(g => g.transform.parent == null).ToArray())
                 DestroyNow(go);
             objects.Clear();
