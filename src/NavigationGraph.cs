@@ -145,7 +145,8 @@ public class PathFounder
 			refNode = refNode.lastNode;
 		}
 
-		// An unreachable destination keeps a null lastNode, which leaves a single entry here. When source equals destination the list is empty, and the path becomes just
+		// An unreachable destination keeps a null lastNode, which leaves a single
+		// entry here. When source equals destination the list is empty, and the path becomes just
 		// the source.
 		if(foundPath.Count == 1)
 		{

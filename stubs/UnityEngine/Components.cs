@@ -81,8 +81,8 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public float duration = 1f;
-        private float startTime = float.NegativeInfinity;
-        private bool running;
+        [NonSerialized] private float startTime = float.NegativeInfinity;
+        [NonSerialized] private bool running;
 
         public bool IsAlive(bool withChildren)
         {
@@ -100,7 +100,7 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        [NonSerialized] private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
         public void SetBool(string parameter, bool value) { bools[parameter] = value; }
 
