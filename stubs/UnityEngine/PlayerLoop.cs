@@ -57,9 +57,13 @@ namespace UnityEngine
                     }
                 }
             }
-            foreach (Object obj in destroyQueue.ToArray())
+            // A destroy queued while another is carried out (from OnDisable) still happens this frame.
+            while (destroyQueue.Count > 0)
+            {
+                Object obj = destroyQueue[0];
+                destroyQueue.RemoveAt(0);
                 DestroyNow(obj);
-            destroyQueue.Clear();
+            }
         }
 
         /// <summary>Plays frames of step seconds until the given time has passed.</summary>
