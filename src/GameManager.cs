@@ -433,6 +433,7 @@ public class GameManager : MonoBehaviour
     public void LoadLast()
     {
         PlayerData.missionLevel = PlayerData.HighestLevel;
+        PlayerData.instance.SaveData();
         SceneManager.LoadScene("game");
     }
 

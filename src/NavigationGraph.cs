@@ -145,10 +145,9 @@ public class PathFounder
 			refNode = refNode.lastNode;
 		}
 
-		// An unreachable destination keeps a null lastNode, which leaves a single
-		// entry here. When source equals destination the list is empty, and the path becomes just
-		// the source.
-		if(foundPath.Count == 1)
+		// The walk back reaches the source only when a route exists. When source equals
+		// destination the list is empty, and the path becomes just the source.
+		if(refNode != sourceNode)
 		{
 			foundPath = null;
 			Debug.Log("Path not found! Check links for nodes.");

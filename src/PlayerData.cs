@@ -341,7 +341,7 @@ public class PlayerData : MonoBehaviour
                 tutorialCompletedTow = tutorialCompletedTow,
                 menuSteeringChoose = menuSteeringChoose,
                 cars = playerCars,
-				currentCar = GarageMenu.instance.numberCar,
+				currentCar = GarageMenu.instance?.numberCar ?? currentCar,
                 isFirstStart = isFirstStart
             };
             writer.Write(JsonUtility.ToJson(gameData));

@@ -18,12 +18,20 @@ public abstract class GameTest : IDisposable
     {
         Application.persistentDataPath = saveFolder;
         Debug.isDebugBuild = false;
-        // A new process starts with the game's statics at their defaults.
+        NewProcess();
+        Scenes.Register();
+    }
+
+    /// <summary>A new process starts with the game's statics at their defaults.</summary>
+    static void NewProcess()
+    {
         PlayerData.currentCar = 0;
         PlayerData.missionLevel = 0;
+        PlayerData.highestLevelStory = 0;
         PlayerData.steeringType = 0;
         PlayerData.tutorialCompleted = 0;
-        Scenes.Register();
+        PlayerData.GameRegime = default(GameRegime);
+        GarageMenu.instance = null;
     }
 
     public void Dispose()
@@ -54,6 +62,7 @@ public abstract class GameTest : IDisposable
     {
         Application.Quit();
         whileStopped?.Invoke();
+        NewProcess();
         SceneManager.LoadScene("menu");
         Frames(0.1f);
         return MenuController.Instance;

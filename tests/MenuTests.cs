@@ -117,12 +117,18 @@ public class MenuTests : GameTest
 
         menu.garage.SetActive(true);
         PlayerData.Gold = 2500;
+        PlayerData.highestLevelStory = 3;
         PlayerData.instance.playerCars[2].bought = true;
         PlayerData.instance.SaveData();
         Restart();
         Assert.Equal(2500, PlayerData.Gold);
         Assert.True(PlayerData.instance.playerCars[2].bought);
         Assert.StartsWith("Welcome back", PlayerData.instance.showExact.GetNewText());
+
+        // This run quits from the menu without opening the garage.
+        Restart();
+        Assert.True(PlayerData.instance.playerCars[2].bought);
+        Assert.Equal(3, PlayerData.highestLevelStory);
 
         Restart(() => File.WriteAllText(SaveFile, "not json"));
         Assert.False(PlayerData.instance.playerCars[2].bought);

@@ -110,7 +110,8 @@ public class MissionTests : GameTest
         Vector3 toTarget = Vector3.ProjectOnPlane(Point("N5").transform.position - arrow.position, Vector3.up).normalized;
         AssertNear(toTarget, Vector3.ProjectOnPlane(arrow.forward, Vector3.up).normalized, 0.02f);
 
-        Enter(Point("N5"));
+        Enter(Point("N2"));
+        Assert.Equal(new[] { "N3" }, Route());
         Enter(Point("N3"));
         Assert.Empty(Route());
         Frames(0.1f);
@@ -237,6 +238,7 @@ public class MissionTests : GameTest
         PlayerData.highestLevelStory = 7;
         GameManager.instance.LoadLast();
         PlayerLoop.Frame(0.05f);
+        Assert.Equal(7, PlayerData.missionLevel);
         Assert.Same(GameManager.instance.taskController.story[7], GameManager.instance.taskController.currentTask);
 
         PlayerData.missionLevel = 40;
