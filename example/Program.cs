@@ -15,6 +15,12 @@ public static class Program
         Console.WriteLine("== " + line);
     }
 
+    /// <summary>Presses the shown button of that name, as a player would.</summary>
+    public static void Press(string name)
+    {
+        UnityEngine.Object.FindObjectsOfType<Button>().Single(button => button.name == name).onClick.Invoke();
+    }
+
     /// <summary>Usage: example [save folder]</summary>
     public static void Main(string[] args)
     {
@@ -30,8 +36,7 @@ public static class Program
         PlayerLoop.Run(0.5f, Step);
 
         MenuController menu = MenuController.Instance;
-        menu.SetGameRegimeStory();
-        menu.OnSceneChonsen("game");
+        Press("Story");
         Show("Story level map, open levels: " + string.Join(" ", menu.lvl_buttons.Where(b => b.interactable)
             .Select(b => b.GetComponentInChildren<Text>().text)));
         PlayerLoop.Run(0.5f, Step);
@@ -40,7 +45,7 @@ public static class Program
         GarageMenu garage = GarageMenu.instance;
         Show("Garage: " + garage.CarList.First(car => car.activeSelf).name + "  [" + garage.CostText.text.Trim() + "]  "
             + garage.BreaksText.text + "  " + garage.TiresText.text + "  " + garage.EngineText.text);
-        garage.ClickButtonBuy();
+        Press("Buy");
         PlayerLoop.Frame(Step);
 
         GameManager game = GameManager.instance;

@@ -23,7 +23,7 @@ public static class Scenes
     {
         var go = new GameObject(name);
         if (parent != null)
-            go.transform.SetParent(parent.transform);
+            go.transform.SetParent(parent.transform, false);
         go.SetActive(active);
         return go;
     }
@@ -42,12 +42,20 @@ public static class Scenes
         return label;
     }
 
-    static Button MakeButton(string name, GameObject parent, System.Action onClick = null)
+    static Button MakeButton(string name, GameObject parent, System.Action onClick = null, bool active = true)
     {
-        Button button = Make(name, parent).AddComponent<Button>();
+        Button button = Make(name, parent, active).AddComponent<Button>();
         if (onClick != null)
             button.onClick.AddListener(onClick);
         return button;
+    }
+
+    /// <summary>A button whose own script handles the click, as the inspector wires it.</summary>
+    static T MakeButton<T>(string name, GameObject parent, System.Func<T, System.Action> onClick) where T : Component
+    {
+        T script = Make(name, parent).AddComponent<T>();
+        script.gameObject.AddComponent<Button>().onClick.AddListener(onClick(script));
+        return script;
     }
 
     /// <summary>Sets a private [SerializeField] field, as the inspector does.</summary>
@@ -73,7 +81,11 @@ public static class Scenes
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();
         ShowExactMessage greeting = MakeMessage("Greeting");
-        Make("PlayerData").AddComponent<PlayerData>().showExact = greeting;
+        PlayerData data = Make("PlayerData").AddComponent<PlayerData>();
+        data.showExact = greeting;
+        MakeButton("Steering Wheel", null, () => data.SetSteeringType(1));
+        MakeButton("Steering Tilt", null, () => data.SetSteeringType(2));
+        MakeButton("Steering Buttons", null, () => data.SetSteeringType(3));
 
         GameObject tapObject = Make("TapSound");
         TapSound tap = tapObject.AddComponent<TapSound>();
@@ -82,6 +94,16 @@ public static class Scenes
         tap.buyClip = new AudioClip("buy");
 
         MenuController menu = Make("MenuController").AddComponent<MenuController>();
+        MakeButton("Story", null, () =>
+        {
+            menu.SetGameRegimeStory();
+            menu.OnSceneChonsen("game");
+        });
+        MakeButton("Career", null, () =>
+        {
+            menu.SetGameRegimeCareer();
+            menu.OnSceneChonsen("game");
+        });
         menu.lvl_opened = new Sprite("lvl_opened");
         menu.lvl_completed = new Sprite("lvl_completed");
         menu.lvl_blocked = new Sprite("lvl_blocked");
@@ -107,6 +129,8 @@ public static class Scenes
         GarageMenu gm = garage.AddComponent<GarageMenu>();
         menu.garage = garage;
         menu.gm = gm;
+        MakeButton("Garage", menu.levelsContainer, () => garage.SetActive(true));
+        MakeButton("Back", garage, () => garage.SetActive(false));
         gm.MoneyText = MakeText("Money", garage);
         gm.CostText = MakeText("Cost", MakeButton("Buy", garage, gm.ClickButtonBuy).gameObject);
         gm.EngineText = MakeText("Engine", garage);
@@ -183,8 +207,8 @@ public static class Scenes
         MakeText("Text", textObject);
         TextManager textManager = messages.AddComponent<TextManager>();
         SetField(textManager, "textObject", textObject);
-        MakeButton("Camera", commonGUI).gameObject.AddComponent<CameraButton>();
-        MakeButton("Skip", commonGUI).gameObject.AddComponent<SkipMission>();
+        MakeButton<CameraButton>("Camera", commonGUI, cameraButton => cameraButton.SwitchCameraMode);
+        MakeButton<SkipMission>("Skip", commonGUI, skip => skip.Skip);
 
         GameObject winObject = Make("Win Screen", null, false);
         WinScreen win = winObject.AddComponent<WinScreen>();
@@ -283,10 +307,17 @@ public static class Scenes
         gameManager.commonGUI = commonGUI;
         gameManager.commonCarGUI = commonCarGUI;
         gameManager.loggingTruckSwitchButton = MakeButton("Logging Truck", commonCarGUI);
-        gameManager.lowOnButton = Make("Low On", commonCarGUI);
-        gameManager.lowOffButton = Make("Low Off", commonCarGUI, false);
-        gameManager.diffLockOnButton = Make("Diff Lock On", commonCarGUI);
-        gameManager.diffLockOffButton = Make("Diff Lock Off", commonCarGUI, false);
+        gameManager.lowOnButton = MakeButton("Low On", commonCarGUI, gameManager.LowGear, false).gameObject;
+        gameManager.lowOffButton = MakeButton("Low Off", commonCarGUI, gameManager.LowGear).gameObject;
+        gameManager.diffLockOnButton = MakeButton("Diff Lock On", commonCarGUI, gameManager.DiffLock, false).gameObject;
+        gameManager.diffLockOffButton = MakeButton("Diff Lock Off", commonCarGUI, gameManager.DiffLock).gameObject;
+        MakeButton("Pause", gameGUI, gameManager.Pause);
+        MakeButton("Play", gameGUI, gameManager.Play);
+        MakeButton("Next Level", winObject, gameManager.NextLevel);
+        MakeButton("Restart", winObject, gameManager.Restart);
+        MakeButton("Menu", winObject, gameManager.Menu);
+        MakeButton("Restart", lose, gameManager.Restart);
+        MakeButton("Menu", lose, gameManager.Menu);
         gameManager.cars = cars.ToArray();
         gameManager.playerCar = cars[0];
 
@@ -385,13 +416,13 @@ public static class Scenes
         effect.AddComponent<CFX_AutoDestructShuriken>().OnlyDeactivate = true;
         Make("Horn").AddComponent<AudioSource>().gameObject.AddComponent<SoundPlayer>();
         Make("Tow Sounds").AddComponent<PlayerAnimSounds>();
-        Make("Time Button").AddComponent<WorkWithTime>();
-        Make("Rate Link").AddComponent<OpenUrl>().link = "https://example.com/rate";
+        MakeButton<WorkWithTime>("Time Button", null, time => time.StartStopTime);
+        MakeButton<OpenUrl>("Rate Link", null, url => url.OpenLink).link = "https://example.com/rate";
         TestUI testUI = Make("Test UI").AddComponent<TestUI>();
         testUI.lvl = MakeText("Level", testUI.gameObject);
         testUI.regime = MakeText("Regime", testUI.gameObject);
         testUI.lvl.gameObject.SetActive(false);
         testUI.regime.gameObject.SetActive(false);
-        Make("Teleport").AddComponent<TeleportToFinish>();
+        MakeButton<TeleportToFinish>("Teleport", null, teleport => teleport.Teleport);
     }
 }

@@ -8,7 +8,7 @@ using Xunit;
 
 /// <summary>
 /// Each test plays in its own save folder on a clean engine, loads the example's scenes and acts as
-/// the player (button handlers), the physics (trigger messages) or the clock (frames) would.
+/// the player (buttons, or the handlers that have none), the physics (trigger messages) or the clock (frames) would.
 /// </summary>
 public abstract class GameTest : IDisposable
 {
@@ -72,15 +72,11 @@ public abstract class GameTest : IDisposable
     protected static GameManager Play(GameRegime regime, int level, Action<GarageMenu> inGarage = null)
     {
         MenuController menu = Menu();
-        if (regime == GameRegime.Story)
-            menu.SetGameRegimeStory();
-        else
-            menu.SetGameRegimeCareer();
+        Program.Press(regime == GameRegime.Story ? "Story" : "Career");
         menu.gameRegime = regime;
-        menu.OnSceneChonsen("game");
         menu.LoadLevel(level);
         menu.OnLevelButtonClick();
-        menu.garage.SetActive(true);
+        Program.Press("Garage");
         Frames(0.1f);
         inGarage?.Invoke(menu.gm);
         menu.gm.ClickButtonBuy();

@@ -15,16 +15,14 @@ public class MenuTests : GameTest
         MenuController menu = Menu();
         PlayerData.highestLevelStory = 3;
         PlayerData.highestLevelCareer = 2;
-        menu.SetGameRegimeStory();
-        menu.OnSceneChonsen("game");
+        Program.Press("Story");
         Assert.Equal(3, Open(menu));
         Assert.Same(menu.lvl_opened, menu.lvl_buttons[2].GetComponent<Image>().sprite);
         Assert.True(menu.lvl_buttons[2].GetComponentInChildren<Text>().enabled);
         Assert.False(menu.lvl_buttons[2].transform.GetChild(1).GetComponent<Image>().enabled);
 
         menu = Menu();
-        menu.SetGameRegimeCareer();
-        menu.OnSceneChonsen("game");
+        Program.Press("Career");
         Assert.Equal(2, Open(menu));
         Assert.Same(menu.lvl_opened, menu.lvl_buttons[1].GetComponent<Image>().sprite);
 
@@ -38,8 +36,7 @@ public class MenuTests : GameTest
     public void StoryLevelSetsItsCarAndHidesTheGarageControls()
     {
         MenuController menu = Menu();
-        menu.SetGameRegimeStory();
-        menu.OnSceneChonsen("game");
+        Program.Press("Story");
         menu.LoadLevel(8);
         menu.OnLevelButtonClick();
         Assert.Equal(CarType.Tachka6, menu.carType);
@@ -52,8 +49,8 @@ public class MenuTests : GameTest
     public void GarageArrowsBrowseCarsWithPricesAndUpgrades()
     {
         MenuController menu = Menu();
-        menu.SetGameRegimeCareer();
-        menu.garage.SetActive(true);
+        Program.Press("Career");
+        Program.Press("Garage");
         GarageMenu gm = menu.gm;
         Assert.False(gm.LeftButton.interactable);
         Assert.Equal("GO", gm.CostText.text.Trim());
@@ -73,14 +70,16 @@ public class MenuTests : GameTest
             gm.RightButton.onClick.Invoke();
         Assert.False(gm.RightButton.interactable);
         Assert.True(gm.LeftButton.interactable);
+        Program.Press("Back");
+        Assert.False(menu.garage.activeSelf);
     }
 
     [Fact]
     public void BuyingACareerCarTakesThePriceOnlyWithEnoughGold()
     {
         MenuController menu = Menu();
-        menu.SetGameRegimeCareer();
-        menu.garage.SetActive(true);
+        Program.Press("Career");
+        Program.Press("Garage");
         Frames(0.1f);
         menu.gm.ClickButtonArrow(1);
         menu.gm.ClickButtonBuy();
@@ -115,7 +114,8 @@ public class MenuTests : GameTest
         Assert.True(PlayerData.instance.playerCars[0].bought && !PlayerData.instance.playerCars[1].bought);
         Assert.StartsWith("We’ve been looking", PlayerData.instance.showExact.GetNewText());
 
-        menu.garage.SetActive(true);
+        Program.Press("Garage");
+        Program.Press("Steering Tilt");
         PlayerData.Gold = 2500;
         PlayerData.highestLevelStory = 3;
         PlayerData.instance.playerCars[2].bought = true;
@@ -124,6 +124,7 @@ public class MenuTests : GameTest
         Assert.Equal(2500, PlayerData.Gold);
         Assert.True(PlayerData.instance.playerCars[2].bought);
         Assert.StartsWith("Welcome back", PlayerData.instance.showExact.GetNewText());
+        Assert.Equal(2, PlayerData.steeringType);
 
         // This run quits from the menu without opening the garage.
         Restart();

@@ -146,14 +146,15 @@ public class MissionTests : GameTest
     {
         GameManager game = Play(GameRegime.Story, 1);
         RCCCarControllerV2 car = game.playerTransform.GetComponent<RCCCarControllerV2>();
-        game.DiffLock();
+        Assert.True(!game.lowOnButton.activeSelf && !game.diffLockOnButton.activeSelf);
+        Program.Press("Diff Lock Off");
         Assert.True(car.difflock && !car.automaticGear && game.diffLockOnButton.activeSelf);
-        game.DiffLock();
+        Program.Press("Diff Lock On");
         Assert.True(!car.difflock && car.automaticGear && game.diffLockOffButton.activeSelf);
 
-        game.LowGear();
+        Program.Press("Low Off");
         Assert.Equal(new[] { 1000f, 60f }, new[] { car.engineTorque, car.maxspeed });
-        game.LowGear();
+        Program.Press("Low On");
         Assert.Equal(new[] { 500f, 120f }, new[] { car.engineTorque, car.maxspeed });
 
         game.SetStereringType(2);
@@ -162,11 +163,11 @@ public class MissionTests : GameTest
         Assert.True(!car.useAccelerometerForSteer && car.steeringWheelControl);
         Assert.Equal(1, Saved.steeringType);
 
-        Find<CameraButton>().SwitchCameraMode();
+        Program.Press("Camera");
         Assert.True(Find<RCCCameraOrbit>().enabled && !Find<RCCCarCamera>().enabled);
         Transform camera = Find<RCCCameraOrbit>().transform;
         AssertNear((game.playerTransform.position - camera.position).normalized, camera.forward);
-        Find<CameraButton>().SwitchCameraMode();
+        Program.Press("Camera");
         Assert.True(!Find<RCCCameraOrbit>().enabled && Find<RCCCarCamera>().enabled);
     }
 
@@ -180,6 +181,9 @@ public class MissionTests : GameTest
         Assert.Equal(1650, PlayerPrefs.GetInt("GoldCurrent"));
         Assert.Equal(2, Saved.highestLevelStory);
         Assert.Equal(0, Time.timeScale);
+        Program.Press("Menu");
+        PlayerLoop.Frame(0.05f);
+        Assert.Equal("menu", SceneManager.GetActiveScene().name);
 
         PlayerData.highestLevelStory = 40;
         game = PlayAndGo(GameRegime.Story, 40);
@@ -198,7 +202,7 @@ public class MissionTests : GameTest
         Assert.True(game.lose_screen.activeSelf && !game.taskController.gameGUI.activeSelf);
         Assert.Equal(0, Time.timeScale);
 
-        game.Restart();
+        Program.Press("Restart");
         Frames(3.5f);
         game = GameManager.instance;
         Log log = game.playerCar.logs.GetComponentInChildren<Log>();
@@ -206,7 +210,7 @@ public class MissionTests : GameTest
         Assert.True(game.lostLogMessage.activeSelf && game.lose_screen.activeSelf);
         Assert.All(game.playerCar.GetComponentsInChildren<Rope>(), rope => Assert.False(rope.lr.enabled));
 
-        game.Restart();
+        Program.Press("Restart");
         Frames(3.5f);
         game = GameManager.instance;
         Exit(Find<LuggageChecker>(), Find<Cargo>());
@@ -214,23 +218,28 @@ public class MissionTests : GameTest
         Assert.Equal(0, PlayerData.instance.counterOfLoses);
         Assert.True(game.showExactMessage.GetComponent<Popup>().Back.activeSelf);
         Assert.StartsWith("We are not making", game.showExactMessage.GetNewText());
+        Program.Press("Menu");
+        PlayerLoop.Frame(0.05f);
+        Assert.Equal("menu", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
     public void PauseRestartMenuAndLevelButtons()
     {
         GameManager game = Play(GameRegime.Story, 1);
-        game.Pause();
+        Program.Press("Pause");
         Assert.Equal(0, Time.timeScale);
-        game.Play();
+        Program.Press("Play");
         Assert.Equal(1, Time.timeScale);
 
-        game.Restart();
+        Program.Press("Skip");
+        Program.Press("Restart");
         Assert.True(game.loading.activeSelf);
         PlayerLoop.Frame(0.05f);
         Assert.NotSame(game, GameManager.instance);
 
-        GameManager.instance.NextLevel();
+        Program.Press("Skip");
+        Program.Press("Next Level");
         PlayerLoop.Frame(0.05f);
         Assert.Equal(2, Saved.missionLevel);
         Assert.Same(GameManager.instance.taskController.story[2], GameManager.instance.taskController.currentTask);
@@ -242,7 +251,8 @@ public class MissionTests : GameTest
         Assert.Same(GameManager.instance.taskController.story[7], GameManager.instance.taskController.currentTask);
 
         PlayerData.missionLevel = 40;
-        GameManager.instance.NextLevel();
+        Program.Press("Skip");
+        Program.Press("Next Level");
         PlayerLoop.Frame(0.05f);
         Assert.Equal("menu", SceneManager.GetActiveScene().name);
     }
@@ -264,7 +274,7 @@ public class MissionTests : GameTest
     public void SkipMissionShowsTheWinScreenAndUnlocksTheNextLevel()
     {
         GameManager game = PlayAndGo(GameRegime.Story, 1);
-        Find<SkipMission>().Skip();
+        Program.Press("Skip");
         Assert.True(game.winMenu.gameObject.activeSelf);
         Assert.Equal("150", game.winMenu.rewardText.text);
         Assert.Equal(1650, PlayerData.Gold);

@@ -41,6 +41,7 @@ public class PartsTests : GameTest
             FixedJoint joint = cargo[i].GetComponent<FixedJoint>();
             Assert.Same(points[i].transform, cargo[i].transform.parent);
             AssertNear(points[i].transform.position, cargo[i].transform.position);
+            AssertNear(game.playerTransform.position, cargo[i].transform.position);
             Assert.Equal(new[] { 800f, 600f }, new[] { joint.breakForce, joint.breakTorque });
             Assert.Same(game.playerTransform.GetComponent<Rigidbody>(), joint.connectedBody);
         }
@@ -143,16 +144,16 @@ public class PartsTests : GameTest
         var output = new StringWriter();
         TextWriter console = Console.Out;
         Console.SetOut(output);
-        Find<OpenUrl>().OpenLink();
+        Program.Press("Rate Link");
         Console.SetOut(console);
         Assert.Contains(Find<OpenUrl>().link, output.ToString());
 
         WorkWithTime time = Find<WorkWithTime>();
         time.stop = true;
-        time.StartStopTime();
+        Program.Press("Time Button");
         Assert.Equal(0, Time.timeScale);
         time.stop = false;
-        time.StartStopTime();
+        Program.Press("Time Button");
         Assert.Equal(1, Time.timeScale);
 
         bool completed = false;
@@ -169,7 +170,7 @@ public class PartsTests : GameTest
         game.Restart();
         Frames(0.1f);
         Assert.Equal(new[] { "LEVEL:1", "REGIME:Story" }, new[] { Find<TestUI>().lvl.text, Find<TestUI>().regime.text });
-        Find<TeleportToFinish>().Teleport();
+        Program.Press("Teleport");
         AssertNear(new Vector3(0, 0, 155), GameManager.instance.playerTransform.position);
     }
 }
