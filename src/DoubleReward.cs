@@ -24,8 +24,8 @@ public class DoubleReward : MonoBehaviour
     public void DoubleReaward()
     {
         Debug.Log("INSIDE DOUBLE REWARD");
-        // The base reward comes from the current task. Gold gains reward2 - reward; for example,
-        // reward 100 gives reward2 200 and +100 gold.
+        // The base reward comes from the current task, or 150 when it has none. Gold gains
+        // reward2 - reward; for example, reward 100 gives reward2 200 and +100 gold.
         reward = GameManager.instance.taskController.currentTask.reward;
         print("PlayerData.missionLevel = " + PlayerData.missionLevel);
         print("reward = " + reward);
@@ -36,6 +36,7 @@ public class DoubleReward : MonoBehaviour
         else
         {
             reward = 150;
+            reward2 = reward*2;
         }
       
         PlayerData.Gold += (reward2-reward);

@@ -58,6 +58,7 @@ public class GameManager : MonoBehaviour
     public bool rain;
     bool diffLock;
     bool isGameOver;
+    System.Action goldChanged;
 
     public Transform playerTransform;
 
@@ -97,9 +98,8 @@ public class GameManager : MonoBehaviour
         taskController.MissionCompleted += ShowWinMenu;
         PlayerData.instance.LoadData();
         moneyText.text = PlayerData.Gold.ToString();
-        // The handler stays subscribed after a scene reload, so the null check guards against
-        // writing to the destroyed Text of an earlier scene.
-        PlayerData.GoldChanged += () =>
+        // The handler is removed in OnDestroy, so a scene reload does not pile them up.
+        PlayerData.GoldChanged += goldChanged = () =>
         {
             if (moneyText != null)
             {
@@ -122,6 +122,11 @@ public class GameManager : MonoBehaviour
         // The timed display is switched on only when missionLevel is 0.
         MIBEVO_Show.Instance.show_on_timer = PlayerData.missionLevel == 0;
         map.Init();
+    }
+
+    private void OnDestroy()
+    {
+        PlayerData.GoldChanged -= goldChanged;
     }
     
     // Find & enabling player car by it's type
@@ -178,7 +183,7 @@ public class GameManager : MonoBehaviour
         if (DirtParticles != null)
         {
             // Enable DirtParticles children
-            for (int j = 0; j < DirtParticles.childCount - 1; j++)
+            for (int j = 0; j < DirtParticles.childCount; j++)
             {
                 DirtParticles.GetChild(j).gameObject.SetActive(true);
             }

@@ -83,6 +83,7 @@ public class NavigationController : Singleton<NavigationController>
         if (currentPath == null)
         {
             Debug.LogError("Navigation tracking not avaliable! Read debug logs for more info.");
+            EndTracking();
             return;
         }
 
@@ -97,14 +98,14 @@ public class NavigationController : Singleton<NavigationController>
 
     public void EndTracking()
     {
-        // currentPath must be non-null here, or Clear throws.
+        // currentPath is null after a tracking that found no route.
         if (currentMarker != null)
             DestroyObject(currentMarker);
 
         if (arrow != null)
             DestroyObject(arrow);
 
-        currentPath.Clear();
+        currentPath?.Clear();
 
         foreach (NavPoint navPoint in navPoints)
         {

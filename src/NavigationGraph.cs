@@ -55,7 +55,7 @@ public class PathFounder
 			{
 				var findPoint = points[i].navLinks[j];
 				// This is a reference match. A link to a point outside the array leaves a null
-				// slot in links.
+				// slot in links, dropped before the sort.
 				var indexOf = Array.FindIndex(points, point => point == findPoint);
 				if(indexOf != -1)
 				{
@@ -69,8 +69,8 @@ public class PathFounder
 					Debug.LogWarning("Linked node not found in navigation points! Check links for node " + points[i].name);
 				}
 			}
-			// Links are sorted nearest first. A null slot from a missing point would make the
-			// comparer throw here.
+			// Links are sorted nearest first.
+			links = Array.FindAll(links, link => link != null);
 			Array.Sort(links, (link, graphLink) =>
 			{
 				if (link.distance > graphLink.distance)

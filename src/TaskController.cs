@@ -149,7 +149,7 @@ public class TaskController : MonoBehaviour{
 
     void OnDrawGizmos()
     {
-        Gizmos.color = new Color(255, 0, 0, 128);
+        Gizmos.color = new Color(1, 0, 0, 0.5f);
         Gizmos.DrawSphere(transform.position, currentTask.radius);
     }
 

@@ -116,6 +116,16 @@ public class MissionTests : GameTest
         Assert.Empty(Route());
         Frames(0.1f);
         Assert.Null(Find<NavigationArrow>());
+
+        // A new tracking with an unreachable leg cancels the old one.
+        NavigationController.Instance.StartTracking(new List<NavPoint> { Point("N0"), Point("N3") });
+        var lone = new GameObject("Lone").AddComponent<NavPoint>();
+        lone.navLinks = new NavPoint[0];
+        NavigationController.Instance.StartTracking(new List<NavPoint> { Point("N0"), lone });
+        Enter(Point("N1"));
+        NavigationController.Instance.EndTracking();
+        Frames(0.1f);
+        Assert.Null(Find<NavigationArrow>());
     }
 
     [Fact]
@@ -268,6 +278,16 @@ public class MissionTests : GameTest
         Assert.Equal(1800, PlayerPrefs.GetInt("GoldCurrent"));
         Assert.Equal("300", doubleReward.money.text);
         Assert.False(doubleReward.doubleReward.interactable);
+
+        // A task without a reward pays the doubled 150.
+        Restart();
+        game = PlayAndGo(GameRegime.Story, 1);
+        game.taskController.currentTask.reward = 0;
+        Enter(game.taskController.finishPrefab.transform);
+        doubleReward = game.winMenu.GetComponent<DoubleReward>();
+        doubleReward.doubleReward.onClick.Invoke();
+        Assert.Equal(1950, PlayerData.Gold);
+        Assert.Equal("300", doubleReward.money.text);
     }
 
     [Fact]

@@ -29,6 +29,7 @@ public class RulesTests : GameTest
         NavPoint[] p = Points("A", "B", "C", "D", "E");
         Link(p[0], p[1]);
         Link(p[2], p[3]);
+        p[0].navLinks = p[0].navLinks.Append(p[4]).Append(null).ToArray();
         var founder = new PathFounder();
         founder.RefreshGraph(p.Take(4).ToArray());
         List<NavPoint> path;
@@ -39,6 +40,8 @@ public class RulesTests : GameTest
         Assert.Null(path);
         founder.FoundPath(p[0], p[0], out path);
         Assert.Equal(new[] { p[0] }, path);
+        founder.FoundPath(p[1], p[0], out path);
+        Assert.Equal(new[] { p[1], p[0] }, path);
     }
 
     [Fact]

@@ -183,6 +183,8 @@ namespace UnityEngine
 
         private static void MarkDestroyed(GameObject go)
         {
+            foreach (var behaviour in go.components.OfType<MonoBehaviour>().Where(b => b.awoken).ToArray())
+                Call(behaviour, "OnDestroy", null);
             go.destroyed = true;
             objects.Remove(go);
             foreach (Transform child in go.transform.children)
