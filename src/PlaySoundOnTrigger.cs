@@ -1,13 +1,8 @@
 using UnityEngine;
 
-public class PlaySoundOnTrigger : MonoBehaviour
-{
-
 /// <summary>
 /// Empty component with no behaviour.
 /// </summary>
-public PlaySoundOnTrigger()
+public class PlaySoundOnTrigger : MonoBehaviour
 {
-}
-
 }

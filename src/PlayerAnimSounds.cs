@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class PlayerAnimSounds : MonoBehaviour {
 
-public PlayerAnimSounds()
-{
-}
-
 public void PlayTowSound()
 {
 // The current clip is stopped first, so the hydraulic sound never stacks on another clip.

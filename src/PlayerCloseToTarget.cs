@@ -4,10 +4,6 @@ public class PlayerCloseToTarget : MonoBehaviour {
 
     private MeshRenderer mesh;
 
-    public PlayerCloseToTarget()
-    {
-    }
-
     void Start()
     {
         mesh = GetComponent<MeshRenderer>();

@@ -6,10 +6,6 @@ public class SetNewTarget : MonoBehaviour {
     private Transform newTarget;
     private TowController tow;
 
-    public SetNewTarget()
-    {
-    }
-
     void Start () {
         tow = GameManager.instance.playerTransform.GetComponent<TowController>();
         // The handler ignores the coupled car's name and moves the task zone to newTarget on every

@@ -5,10 +5,6 @@ using UnityEngine;
 /// </summary>
 public class SnowTrigger : MonoBehaviour {
 
-    public SnowTrigger()
-    {
-    }
-
     void OnTriggerEnter(Collider other)
     {
         if (other.tag != "Player")
