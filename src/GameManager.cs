@@ -204,16 +204,16 @@ public class GameManager : MonoBehaviour
         if (taskController.currentTask.startPosition != null)
         {
             // Extra lift for Tachka6 only; every other type is raised by suspensionDistance alone.
-            float hack = 0;
+            float extraLift = 0;
             if (instance.playerCar.type == CarType.Tachka6)
             {
-                hack = 1f;
+                extraLift = 1f;
             }
             // Raising the spawn by the wheel suspension distance places the wheels on the start
             // point instead of inside it.
             instance.playerTransform.transform.position = taskController.currentTask.startPosition.position +
             playerTransform.GetComponentInChildren<WheelCollider>().suspensionDistance * Vector3.up
-            + Vector3.up * hack;
+            + Vector3.up * extraLift;
 
             instance.playerTransform.transform.rotation = taskController.currentTask.startPosition.rotation;
 

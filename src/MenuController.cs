@@ -197,9 +197,9 @@ public class MenuController : MonoBehaviour
                 // Any regime other than Story and Career opens the garage with all of its controls
                 // shown.
                 garage.SetActive(true);
-                foreach (GameObject item2 in garageUI)
+                foreach (GameObject item in garageUI)
                 {
-                    item2.SetActive(true);
+                    item.SetActive(true);
                 }
             }
         }

@@ -10,8 +10,8 @@ public class MonoPull : MonoBehaviour
 {
 	public static MonoPull Instance;
 	#region Fields
-	Dictionary<string, List<PullNode>> hash;
-	Dictionary<string, GameObject> aux;
+	Dictionary<string, List<PullNode>> pools;
+	Dictionary<string, GameObject> templates;
 	#endregion
 
 
@@ -20,17 +20,17 @@ public class MonoPull : MonoBehaviour
 	public void Init()
 	{
 		Instance = this;
-		hash = new Dictionary<string, List<PullNode>>();
-		aux = new Dictionary<string, GameObject>();
+		pools = new Dictionary<string, List<PullNode>>();
+		templates = new Dictionary<string, GameObject>();
 		for(int i = 0; i < transform.childCount; i++)
 		{
-			var x = transform.GetChild(i);
-			hash.Add(x.name, new List<PullNode>());
+			var group = transform.GetChild(i);
+			pools.Add(group.name, new List<PullNode>());
 			// Every group child needs at least one child to act as the template.
-			aux.Add(x.name, x.GetChild(0).gameObject);
-			for(int j = 1; j < x.childCount; j++)
+			templates.Add(group.name, group.GetChild(0).gameObject);
+			for(int j = 1; j < group.childCount; j++)
 			{
-				hash[x.name].Add(new PullNode {obj = x.GetChild(j).gameObject});
+				pools[group.name].Add(new PullNode {obj = group.GetChild(j).gameObject});
 			}
 		}
 	}
@@ -38,7 +38,7 @@ public class MonoPull : MonoBehaviour
 	public GameObject Pop(string key)
 		{
 			// When no idle node exists, the pool grows with a clone of the template.
-			var node = hash[key].Find(x => !x.active);
+			var node = pools[key].Find(x => !x.active);
 			if(node == null)
 			{
 				node = Extend(key);
@@ -51,7 +51,7 @@ public class MonoPull : MonoBehaviour
 		public void Return(GameObject obj, string key)
 		{
 			// An object that is not in the key's list gives a null node and throws.
-			var node = hash[key].Find(x => x.obj == obj);
+			var node = pools[key].Find(x => x.obj == obj);
 			node.active = false;
 			node.obj.SetActive(false);
 		}
@@ -59,18 +59,18 @@ public class MonoPull : MonoBehaviour
 		public void Return(GameObject obj)
 		{
 			// Searches every group; throws if the object belongs to none.
-			string key = hash.First(x => !(x.Value.Find(y => y.obj == obj) == null)).Key;
+			string key = pools.First(x => !(x.Value.Find(y => y.obj == obj) == null)).Key;
 			Return(obj, key);
 		}
 
 		private PullNode Extend(string key)
 		{
 			//Instantiate new and return
-			var go = Instantiate(aux[key]);
-			go.transform.SetParent(aux[key].transform.parent);
-			var pn = new PullNode {obj = go};
-			hash[key].Add(pn);
-			return pn;
+			var go = Instantiate(templates[key]);
+			go.transform.SetParent(templates[key].transform.parent);
+			var node = new PullNode {obj = go};
+			pools[key].Add(node);
+			return node;
 		}
 
 		#endregion

@@ -48,10 +48,10 @@ public class PathFounder
 		}
 		for (var i = 0; i < nodes.Length; i++)
 		{
-			var navLink = points[i].navLinks.Length;
-			var links = new GraphLink[navLink];
+			var linkCount = points[i].navLinks.Length;
+			var links = new GraphLink[linkCount];
 
-			for (var j = 0; j < navLink; j++)
+			for (var j = 0; j < linkCount; j++)
 			{
 				var findPoint = points[i].navLinks[j];
 				// This is a reference match. A link to a point outside the array leaves a null

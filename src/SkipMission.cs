@@ -24,10 +24,10 @@ public class SkipMission : MonoBehaviour
        }
        AudioManager.instance.PlaySound("win");
        GameManager.instance.commonGUI.SetActive(false);
-       int temp = GameManager.instance.taskController.currentTask.reward;
+       int reward = GameManager.instance.taskController.currentTask.reward;
        // The win screen shows the task reward, and then the same amount is added to Gold without
        // saving here.
-       GameManager.instance.taskController.win_screen.Show(temp);
-       PlayerData.Gold += temp;
+       GameManager.instance.taskController.win_screen.Show(reward);
+       PlayerData.Gold += reward;
    }
 }
