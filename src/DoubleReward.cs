@@ -7,7 +7,7 @@ public class DoubleReward : MonoBehaviour
     public Text money;
     public Button doubleReward;
     private int reward;
-    private int reward2;
+    private int doubledReward;
     private int flag;
     private float money_anim_time = 1f;
 
@@ -18,31 +18,31 @@ public class DoubleReward : MonoBehaviour
     {
         GameManager.instance.Pause();
         gameObject.SetActive(true);
-        reward2= reward;
+        doubledReward= reward;
     }
 
     public void DoubleReaward()
     {
         Debug.Log("INSIDE DOUBLE REWARD");
         // The base reward comes from the current task, or 150 when it has none. Gold gains
-        // reward2 - reward; for example, reward 100 gives reward2 200 and +100 gold.
+        // doubledReward - reward; for example, reward 100 gives doubledReward 200 and +100 gold.
         reward = GameManager.instance.taskController.currentTask.reward;
         print("PlayerData.missionLevel = " + PlayerData.missionLevel);
         print("reward = " + reward);
         if (reward!=0)
         {
-             reward2 = reward*2;
+             doubledReward = reward*2;
         }
         else
         {
             reward = 150;
-            reward2 = reward*2;
+            doubledReward = reward*2;
         }
       
-        PlayerData.Gold += (reward2-reward);
+        PlayerData.Gold += (doubledReward-reward);
         PlayerData.instance.SaveData();
-        money.text = reward2.ToString();
-        Show2(reward2);
+        money.text = doubledReward.ToString();
+        Show2(doubledReward);
         doubleReward.interactable = false;
     }
     
@@ -96,7 +96,7 @@ public class DoubleReward : MonoBehaviour
         while (t < money_anim_time)
         {
             // Counts from 0 toward reward in unscaled time, so it still runs while timeScale is 0
-            // after Pause. It then shows reward2 and adds the difference.
+            // after Pause. It then shows doubledReward and adds the difference.
             float percent = t / money_anim_time;
             val_at_tick = (int)(reward * percent);
             money.text = val_at_tick.ToString();
@@ -104,8 +104,8 @@ public class DoubleReward : MonoBehaviour
             yield return null;
         }
 
-        money.text = reward2.ToString();
-        PlayerData.Gold += (reward2 - reward);
+        money.text = doubledReward.ToString();
+        PlayerData.Gold += (doubledReward - reward);
         PlayerData.instance.SaveData();
     }
 }

@@ -271,7 +271,7 @@ public class PlayerData : MonoBehaviour
         }
         // Получаем кол-во алмазов игрока.
         gold = PlayerPrefs.GetInt("GoldCurrent");
-        LoadBinaryFile();
+        LoadJsonFile();
     }
 
     private void LoadDefault()
@@ -302,7 +302,7 @@ public class PlayerData : MonoBehaviour
         // Gold lives in PlayerPrefs and everything else lives in the JSON file.
         PlayerPrefs.SetInt("GoldCurrent", gold);
         PlayerPrefs.Save();
-        SaveToBinaryFile();
+        SaveToJsonFile();
     }
 
     private void OnApplicationQuit()
@@ -323,7 +323,7 @@ public class PlayerData : MonoBehaviour
         Initialize();
     }
 
-    private void SaveToBinaryFile()
+    private void SaveToJsonFile()
     {
         using (FileStream fileStream = File.Create(Application.persistentDataPath + savePath))
         using (StreamWriter writer = new StreamWriter(fileStream))
@@ -349,7 +349,7 @@ public class PlayerData : MonoBehaviour
 
     }
 
-    private void LoadBinaryFile() {
+    private void LoadJsonFile() {
         if (File.Exists(Application.persistentDataPath + savePath))
         {
             GameData gameData = null;
@@ -365,7 +365,7 @@ public class PlayerData : MonoBehaviour
             if (gameData == null)
             {
                 Initialize();
-                SaveToBinaryFile();
+                SaveToJsonFile();
                 return;
             }
 				playerLevel = gameData.playerLevel;
@@ -385,7 +385,7 @@ public class PlayerData : MonoBehaviour
         else
         {
             Initialize();
-            SaveToBinaryFile();
+            SaveToJsonFile();
         }
     }
 
