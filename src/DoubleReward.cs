@@ -8,7 +8,6 @@ public class DoubleReward : MonoBehaviour
     public Button doubleReward;
     private int reward;
     private int doubledReward;
-    private int flag;
     private float money_anim_time = 1f;
 
     /// <summary>

@@ -36,7 +36,6 @@ public class TaskController : MonoBehaviour{
     private int currentTreesChoped;
     private int currentTreeDelivered;
     private int currentLogInCar;
-    private Vector3 tmpVect3 = new Vector3();
 
     public int CurrentTreesChoped
     {
